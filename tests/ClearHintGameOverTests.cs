@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class ClearHintGameOverTests {
-	static int[,] one = { { 1 } };
 	static int[,] square = { { 1, 1, 1 }, { 1, 1, 1 }, { 1, 1, 1 } };
 
 	[Theory]
@@ -36,7 +35,7 @@ public class ClearHintGameOverTests {
 	[Fact]
 	public void ARowAndAColumnFilledByOneBlockClearTogether () {
 		Session session = Session.Game ();
-		session.Shape (0, one);
+		session.Shape (0, Session.one);
 		for (int k = 1; k < 12; k++) {
 			session.Fill (5, k);
 			session.Fill ((5 + k) % 12, 0);
@@ -64,8 +63,8 @@ public class ClearHintGameOverTests {
 
 	static Session Cornered () {
 		Session session = Session.Game ();
-		session.Shape (0, one);
-		session.Shape (1, one);
+		session.Shape (0, Session.one);
+		session.Shape (1, Session.one);
 		session.Shape (2, square);
 		for (int i = 0; i < 12; i++) {
 			for (int j = 0; j < 12; j++) {

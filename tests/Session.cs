@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -7,8 +8,10 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 public class Session {
+	public static int[,] one = { { 1 } };
 	public StringWriter output = new StringWriter ();
 	public string dataPath;
+	int placed;
 
 	public Session (string dataPath = null) {
 		this.dataPath = dataPath ?? Directory.CreateTempSubdirectory ().FullName;
@@ -52,6 +55,14 @@ public class Session {
 			UnityEngine.Object.Destroy (cell);
 		}
 		block.RandomBlock (false, matrix, Color.white);
+	}
+
+	public void Place (int count) {
+		for (int n = 0; n < count; n++, placed++) {
+			int slot = Enumerable.Range (0, 3).First (s => Block (s));
+			Shape (slot, one);
+			Run ("drag " + slot + " " + placed % 11 + " " + placed / 11 * 2, "wait 0.6");
+		}
 	}
 
 	public void Fill (int i, int j) {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class StartTests {
-	static int[,] one = { { 1 } };
 
 	[Fact]
 	public void StartShowsTheMainMenuSlidingItsPanelIn () {
@@ -51,8 +50,8 @@ public class StartTests {
 	[Fact]
 	public void ABlockDroppedOffTheBoardOrOnFilledCellsGoesBack () {
 		Session session = Session.Game ();
-		session.Shape (0, one);
-		session.Shape (1, one);
+		session.Shape (0, Session.one);
+		session.Shape (1, Session.one);
 		session.Run ("drag 0 0 0", "drag 1 0 0", "wait 1");
 		GameObject block = session.Block (1);
 		Assert.Equal (block.GetComponent<Block> ().posInBlockList, block.transform.position);
@@ -67,7 +66,7 @@ public class StartTests {
 		Session session = Session.Game ();
 		GameObject[] first = { session.Block (0), session.Block (1), session.Block (2) };
 		foreach (int slot in new[] { 0, 1, 2 }) {
-			session.Shape (slot, one);
+			session.Shape (slot, Session.one);
 			session.Run ("drag " + slot + " " + slot + " 0");
 		}
 		Assert.Equal (3, session.game.pointsScored);

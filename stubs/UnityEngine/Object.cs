@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		public string name;
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		public static bool operator == (Object a, Object b) {
@@ -155,7 +155,6 @@ namespace UnityEngine {
 
 		internal void Attach (Component c) {
 			c.gameObject = this;
-			c.name = name;
 			components.Add (c);
 			if (c is MonoBehaviour) {
 				Engine.behaviours.Add ((MonoBehaviour)c);
@@ -232,6 +231,11 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject;
+
+		public override string name {
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
+		}
 
 		public Transform transform {
 			get { return gameObject.transform; }
