@@ -61,24 +61,9 @@ public class ClearHintGameOverTests {
 		Assert.Equal (scale, block.transform.localScale);
 	}
 
-	static Session Cornered () {
-		Session session = Session.Game ();
-		session.Shape (0, Session.one);
-		session.Shape (1, Session.one);
-		session.Shape (2, square);
-		for (int i = 0; i < 12; i++) {
-			for (int j = 0; j < 12; j++) {
-				if (i % 2 != 0 || j % 2 != 0 || i > 2 || j > 2) {
-					session.Fill (i, j);
-				}
-			}
-		}
-		return session;
-	}
-
 	[Fact]
 	public void TheGameIsOverOnlyWhenNoBlockFits () {
-		Session session = Cornered ().Run ("drag 0 0 0");
+		Session session = Session.Game ().Corner ().Run ("drag 0 0 0");
 		Assert.Equal (GameController.GameState.Playing, session.game.gameState);
 		session.Run ("drag 1 2 2");
 		Assert.Equal (GameController.GameState.GameOver, session.game.gameState);
@@ -86,7 +71,7 @@ public class ClearHintGameOverTests {
 
 	[Fact]
 	public void GameOverCountsThePointsUpKeepsTheBestScoreAndRestarts () {
-		Session session = Cornered ();
+		Session session = Session.Game ().Corner ();
 		session.data.bestScored = 1;
 		session.Run ("drag 0 0 0", "drag 1 2 2", "wait 2.2");
 		CanvasGameOver canvas = Object.FindObjectsOfType<CanvasGameOver> ().Single ();
@@ -107,7 +92,7 @@ public class ClearHintGameOverTests {
 
 	[Fact]
 	public void GameOverBackToHomeReturnsToTheMainMenu () {
-		Cornered ().Run ("drag 0 0 0", "drag 1 2 2", "wait 3", "click CanvasGameOver BackToHome", "wait 1");
+		Session.Game ().Corner ().Run ("drag 0 0 0", "drag 1 2 2", "wait 3", "click CanvasGameOver BackToHome", "wait 1");
 		Assert.Single (Object.FindObjectsOfType<CanvasMainMenu> ());
 		Assert.Null (GameController.sharedGameController);
 	}

@@ -65,6 +65,20 @@ public class Session {
 		}
 	}
 
+	public Session Corner () {
+		Shape (0, one);
+		Shape (1, one);
+		Shape (2, new int[,] { { 1, 1 }, { 1, 1 } });
+		for (int i = 0; i < 12; i++) {
+			for (int j = 0; j < 12; j++) {
+				if (i % 2 != 0 || j % 2 != 0 || i > 2 || j > 2) {
+					Fill (i, j);
+				}
+			}
+		}
+		return this;
+	}
+
 	public void Fill (int i, int j) {
 		board.SetTileSelected ((GameObject)UnityEngine.Object.Instantiate (Resources.Load ("Prefab/Tile")), i, j);
 	}
