@@ -93,11 +93,9 @@ public static class Play {
 				-int.Parse (to [1]) * Board.tileHeight - (blockScript.blockHeight - Board.tileHeight) / 2);
 		}
 		target.y -= Mathf.Max (blockScript.blockHeight * 0.5f, Board.tileHeight * 1.5f) + Board.tileHeight;
-		Vector3 from = Camera.main.WorldToScreenPoint (block.transform.position);
-		Touch (from, TouchPhase.Began);
-		Vector3 offset = Camera.main.ScreenToWorldPoint (from) - block.transform.position;
-		Touch (Camera.main.WorldToScreenPoint (target + offset), TouchPhase.Moved);
-		Touch (Camera.main.WorldToScreenPoint (target + offset), TouchPhase.Ended);
+		Touch (Camera.main.WorldToScreenPoint (block.transform.position), TouchPhase.Began);
+		Touch (Camera.main.WorldToScreenPoint (target), TouchPhase.Moved);
+		Touch (Camera.main.WorldToScreenPoint (target), TouchPhase.Ended);
 	}
 
 	static void Touch (Vector3 position, TouchPhase phase) {

@@ -70,7 +70,7 @@ public class MagicHatTests {
 	public void RemoveAdsTurnsTheInterstitialOffOnlyWhenTheMarketPays () {
 		Session session = new Session ().Run ("click CanvasMainMenu ButtonNoAds");
 		Assert.True (session.data.isAdmobEnable);
-		session.Run ("click CanvasMainMenu ButtonPlay", "wait 1", "click CanvasNewGame ButtonClassic", "wait 1", "click GameController ShowCanvasBuyMagicHat", "wait 1");
+		session.Start ().Run ("click GameController ShowCanvasBuyMagicHat", "wait 1");
 		SoomlaStore.MarketAnswersPaid (true);
 		session.Run ("click CanvasBuyMagicHat ButtonNoAds");
 		SoomlaStore.MarketAnswersPaid (false);

@@ -23,7 +23,11 @@ public class Session {
 	}
 
 	public static Session Game (string button = "ButtonClassic") {
-		return new Session ().Run ("click CanvasMainMenu ButtonPlay", "wait 1", "click CanvasNewGame " + button, "wait 1");
+		return new Session ().Start (button);
+	}
+
+	public Session Start (string button = "ButtonClassic") {
+		return Run ("click CanvasMainMenu ButtonPlay", "wait 1", "click CanvasNewGame " + button, "wait 1");
 	}
 
 	public Session Run (params string[] lines) {

@@ -22,7 +22,7 @@ public class StartTests {
 		session.data.bestScored = 42;
 		session.data.bestScoredBomb = 7;
 		session.data.numMagicHat = 5;
-		session.Run ("click CanvasMainMenu ButtonPlay", "wait 1", "click CanvasNewGame " + button, "wait 1");
+		session.Start (button);
 		Assert.Equal (mode, GameController.gameMode);
 		Assert.Equal (best, session.game.textBestScore.text);
 		Assert.Equal ("5", session.game.textNumMagicHat.text);
