@@ -54,7 +54,7 @@ namespace UnityEngine {
 			GameObject copy = Clone (source, null, map);
 			copy.name = source.name + "(Clone)";
 			copy.transform.localPosition = source.transform.position;
-			foreach (var pair in map.ToList ()) {
+			foreach (var pair in map) {
 				if (pair.Key is Component && !(pair.Key is Transform)) {
 					CopyFields ((Component)pair.Key, (Component)pair.Value, map);
 				}
