@@ -60,6 +60,21 @@ public class BombTests {
 	}
 
 	[Fact]
+	public void AFifthPlacementThatEmptiesTheBoardSkipsTheBomb () {
+		Session session = Session.Game ("ButtonBombMode");
+		session.Place (4);
+		for (int i = 4; i < 11; i++) {
+			session.Fill (i, 0);
+		}
+		session.Shape (1, Session.one);
+		session.Run ("drag 1 11 0", "wait 1");
+		Assert.Equal (0, session.Filled ());
+		Assert.Empty (Bombs ());
+		session.Place (5);
+		Assert.Single (Bombs ());
+	}
+
+	[Fact]
 	public void ClassicModeNeverPlacesABomb () {
 		Session session = Session.Game ();
 		session.Place (5);

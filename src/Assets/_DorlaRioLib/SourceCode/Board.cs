@@ -260,7 +260,9 @@ public class Board : MonoBehaviour {
 				if(bombGenerateCount == 5){
 					bombGenerateCount = 0;
 					var tile = RandomOneFilledTile();
-					tile.GetComponent<Tile>().SetHaveBomb();
+					if(tile){
+						tile.GetComponent<Tile>().SetHaveBomb();
+					}
 				}
 			}
 		}
@@ -270,6 +272,15 @@ public class Board : MonoBehaviour {
 	public GameObject RandomOneFilledTile(){
 		int i = 0, j = 0;
 		GameObject tile = null;
+		bool haveCandidate = false;
+		foreach(GameObject filled in matrixFill){
+			if(filled != null && !filled.GetComponent<Tile>().isHaveBomb){
+				haveCandidate = true;
+			}
+		}
+		if(!haveCandidate){
+			return null;
+		}
 		do{
 			i = Random.Range(0, matrixFill.GetLength(0));
 			j = Random.Range (0, matrixFill.GetLength(1));
