@@ -10,7 +10,7 @@ public class MagicHatTests {
 		session.Run ("drag 1 hat", "wait 1");
 		Block block = session.Block (1).GetComponent<Block> ();
 		Assert.Equal (new Vector2 (1, 1), block.getMatrixSize ());
-		Assert.Equal (1, block.getPointScrored ());
+		Assert.Equal (1, block.getPointScored ());
 		Assert.Equal (block.posInBlockList, block.transform.position);
 		Assert.Equal ("2", session.game.textNumMagicHat.text);
 		Assert.True (session.game.particleMagicHatApply.GetComponent<ParticleSystem> ().isPlaying);

@@ -36,7 +36,7 @@ public class StartTests {
 	public void PlacingABlockFillsItsCellsAndScoresThem () {
 		Session session = Session.Game ();
 		Block block = session.Block (0).GetComponent<Block> ();
-		int cells = block.getPointScrored ();
+		int cells = block.getPointScored ();
 		session.Run ("drag 0 2 3", "wait 1");
 		Assert.Equal (cells, session.game.pointsScored);
 		Assert.Equal (cells.ToString (), session.game.textPointsScored.text);

@@ -401,7 +401,7 @@ public class GameController : MonoBehaviour {
 		particleMagicHatApply.GetComponent<ParticleSystem> ().Play ();
 	}
 
-	public void CheckGameOVer() {
+	public void CheckGameOver() {
 		blockHint = board.GetComponent<Board> ().CheckGameOver ();
 	}
 

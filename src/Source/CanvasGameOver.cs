@@ -41,7 +41,7 @@ public class CanvasGameOver : CanvasGame {
 	}
 
 	public void CheckTest(){
-		GameController.sharedGameController.CheckGameOVer();
+		GameController.sharedGameController.CheckGameOver();
 	}
 
 	public void RestartTest(){

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class AudioManager : MonoBehaviour {
 	private static AudioManager sharedInstance = null;
-    private static AudioSource sharedAudioSouce = null;
-    private static AudioSource sharedAudioSouceBackground = null;
+    private static AudioSource sharedAudioSource = null;
+    private static AudioSource sharedAudioSourceBackground = null;
 
 	public AudioSource audioSource;
 
@@ -43,7 +43,7 @@ public class AudioManager : MonoBehaviour {
 
     public static AudioSource AudioSource()
     {
-        if (sharedAudioSouce == null)
+        if (sharedAudioSource == null)
         {
             GameObject gb = GameObject.Find("AudioManager");
             AudioSource[] arrAudioSource = gb.GetComponents<AudioSource>();
@@ -52,13 +52,13 @@ public class AudioManager : MonoBehaviour {
             {
                 if (!audioSource.playOnAwake)
                 {
-                    sharedAudioSouce = audioSource;
+                    sharedAudioSource = audioSource;
                     break;
                 }
             }
         }
 
-        return sharedAudioSouce;
+        return sharedAudioSource;
     }
     
     public static void PlaySound(AudioClip clip)

@@ -77,7 +77,7 @@ public class Block : MonoBehaviour {
         GetComponent<BoxCollider>().size = new Vector3(Mathf.Max(blockWidth, Board.tileWidth * 5), Mathf.Max(blockHeight, Board.tileWidth * 5), 0);
     }
 
-    public int getPointScrored()
+    public int getPointScored()
     {
         int score = 0;
         for (int x = 0; x < matrix.GetLength(0); x++)

@@ -50,7 +50,7 @@ public class BlockRandomData{
     public ArrayList randomShapeColors = new ArrayList();
 	public BlockRandomData()
 	{
-		RandmonShapeColors();
+		ShuffleShapeColors();
     }
 	
 	static BlockRandomData sharedInstance = null;
@@ -73,7 +73,7 @@ public class BlockRandomData{
 
 		return instance.shapeColors[indexRandom];
 	}
-    void RandmonShapeColors()
+    void ShuffleShapeColors()
     {
 		randomShapeColors.Clear ();
 		ArrayList bagOfColors = new ArrayList (shapeColors);
@@ -92,7 +92,7 @@ public class BlockRandomData{
 	public static void RandomShapeColors()
 	{
 		BlockRandomData instance = getSharedInstance();
-		instance.RandmonShapeColors();
+		instance.ShuffleShapeColors();
 	}
 
 	public static int[,] getRandomShapeData(bool isSmall, out Color color)

@@ -237,7 +237,7 @@ public class Board : MonoBehaviour {
 		if (result) {
 			ClearHighlightedTiles ();
 			Block blockObj = block.GetComponent<Block>();
-			pointsScored += blockObj.getPointScrored();
+			pointsScored += blockObj.getPointScored();
 
 			Vector2 topLeftIndex = GetTopLeftIndexOfBlock (block);
 
@@ -501,7 +501,7 @@ public class Board : MonoBehaviour {
 		highlightedTiles.Clear ();
 	}
 
-	public void Explose(){
+	public void Explode(){
 		AudioManager.PlaySound (AudioManager.Instance ().bombExploded);
 		GameController.sharedGameController.bombCanvas.gameObject.SetActive (false);
 		iTween.ShakePosition (this.gameObject, iTween.Hash ("amount", new Vector3 (1, 1), "time", 1.5f, "onComplete", "GameOverByBombExplode", "onCompleteTarget", this.gameObject));
