@@ -319,24 +319,24 @@ public class Board : MonoBehaviour {
 		Vector2 topLeftIndex = GetTopLeftIndexOfBlock (block);
 
 		// calculate point
-		int rows = 0;
+		int numLines = 0;
 		int points = 0;
 		int bombScored = 0;
 		ArrayList removedTiles = new ArrayList();
 
 		for(int i = 0; i < blockObj.matrix.GetLength(0); i++){
-			bool emptyTile = true;
+			bool lineFilled = true;
 			int ii = (int)topLeftIndex.x + i;
 
 			for(int j = 0; j < matrixFill.GetLength(1); j++){
 				if(CheckTileIsEmpty(ii, j)){
-					emptyTile = false;
+					lineFilled = false;
 					break;
 				}
 			}
 
-			if(emptyTile){
-				rows++;
+			if(lineFilled){
+				numLines++;
 				int jBackup = (int)topLeftIndex.y;
 				// remove tile
 				for(int j = 0; j < matrixFill.GetLength(1); j++){
@@ -364,19 +364,19 @@ public class Board : MonoBehaviour {
 		}
 
 		for(int j = 0; j < blockObj.matrix.GetLength(1); j++){
-			bool emptyTile = true;
+			bool lineFilled = true;
 			int jj = (int)topLeftIndex.y + j;
 
 			for(int i = 0; i < matrixFill.GetLength(0); i++){
 				var index = i;
 				if(CheckTileIsEmpty(index, jj)){
-					emptyTile = false;
+					lineFilled = false;
 					break;
 				}
 			}
 
-			if(emptyTile){
-				rows++; 
+			if(lineFilled){
+				numLines++; 
 				// remove tile
 				int iBackup = (int)topLeftIndex.x;
 				for(int i = 0; i < matrixFill.GetLength(0); i++){
@@ -408,7 +408,7 @@ public class Board : MonoBehaviour {
 			matrixFill[(int)item.x, (int)item.y] = null;
 		}
 
-		switch (rows) {
+		switch (numLines) {
 		case 0:
 			points = 0;
 			break;
@@ -433,7 +433,7 @@ public class Board : MonoBehaviour {
 		}
 		
 		points += bombScored * 10;
-		PlayFillLineSoundWithNumLines (rows);
+		PlayFillLineSoundWithNumLines (numLines);
 		return points;
 	}
 

@@ -32,8 +32,8 @@ public class Tile : MonoBehaviour {
 		bombObject.transform.parent = this.transform;
 		bombObject.transform.localScale = Vector3.one*scaleFactor;
 		bombObject.transform.localPosition = new Vector3(0f, 0f);
-		var testText = Resources.Load<Text>("TextBombCount");
-		textBomb = GameObject.Instantiate(testText);
+		var textBombPrefab = Resources.Load<Text>("TextBombCount");
+		textBomb = GameObject.Instantiate(textBombPrefab);
 
 		textBomb.gameObject.transform.parent = GameController.sharedGameController.bombCanvas.transform;
 		textBomb.gameObject.transform.localScale = Vector3.one;
