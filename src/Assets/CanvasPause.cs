@@ -61,20 +61,17 @@ public class CanvasPause : CanvasGame {
 
 	public void UpdateThemeButton() {
 		GameData gameData = GameData.getSharedGamedata ();
-		bool isDayMode = gameData.isDayMode;
-		Image imgButtonToogle = imgButtonToogleTheme;
-		if (isDayMode) {
-			imgButtonToogle.sprite = spriteThemeDay;
+		if (gameData.isDayMode) {
+			imgButtonToogleTheme.sprite = spriteThemeDay;
 		} else {
-			imgButtonToogle.sprite = spriteThemeNight;
+			imgButtonToogleTheme.sprite = spriteThemeNight;
 		}
 		GameController.sharedGameController.UpdateSkin ();
 	}
 
 	public void UpdateSoundButton() {
 		GameData gameData = GameData.getSharedGamedata ();
-		Image imgButtonToogle = imgButtonToogleSound;
-		imgButtonToogle.sprite = gameData.isSoundOff ? spriteSoundOff : spriteSoundOn;
+		imgButtonToogleSound.sprite = gameData.isSoundOff ? spriteSoundOff : spriteSoundOn;
 	}
 
 	public override void DidHidePanelMain()

@@ -113,7 +113,7 @@ public class GameController : MonoBehaviour {
 		board.GetComponent<Board> ().InitBoard (boardHeight);
 
 		Vector3 boardPos = board.transform.position;
-		boardPos.y = admobHeight + blockListHeight + boardHeight / 2.0f + -h;
+		boardPos.y = admobHeight + blockListHeight + boardHeight / 2.0f - h;
 		board.transform.position = boardPos;
 
 		blockList.GetComponent<BlockList> ().RandomBlocks ();

@@ -18,12 +18,10 @@ public static class SaveLoad {
 				}
 				return gameData;
 			} catch {
-				GameData gameData = new GameData ();
-				return gameData;
+				return new GameData ();
 			}
 		} else {
-			GameData gameData = new GameData ();
-			return gameData;
+			return new GameData ();
 		}
 	}
 }

@@ -25,9 +25,7 @@ public class CanvasGame : MonoBehaviour {
 	}
 
 	public virtual void HidePanelMain(){
-		var mainPos = panelMain.transform.position;
 		var distanceToTop = Screen.height / 2f + panelMain.GetComponent<RectTransform> ().rect.height / 2f;
-		mainPos += new Vector3 (0f, -distanceToTop, 0f);
 		iTween.MoveBy (panelMain, iTween.Hash("amount", new Vector3(0f, distanceToTop), "time", 2f));
 		iTween.FadeTo (panelBgr, iTween.Hash ("alpha", 0, "time", 0.2f, "onComplete", "DidHidePanelMain", 
 			"onCompleteTarget", this.gameObject));

@@ -57,8 +57,7 @@ public class CanvasGameOver : CanvasGame {
 
 	public override void DidShowPanelMain(){
 		AudioManager.PlaySound (AudioManager.Instance ().gameOver);
-		float ratio = 0.5f;
-		StartCoroutine (Utilities.CoroutineIncreasePoint (textFinalPoints, ratio, 0, GameController.sharedGameController.pointsScored));
+		StartCoroutine (Utilities.CoroutineIncreasePoint (textFinalPoints, 0.5f, 0, GameController.sharedGameController.pointsScored));
 		GameData gameData = GameData.getSharedGamedata ();
 		if (gameData.isAdmobEnable) {
 			var admob = GameObject.Find ("Admob");

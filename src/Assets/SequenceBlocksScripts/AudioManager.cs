@@ -35,7 +35,7 @@ public class AudioManager : MonoBehaviour {
 		if (sharedInstance == null)
 		{
 			GameObject gb = GameObject.Find("AudioManager");
-			sharedInstance = (AudioManager)gb.GetComponent<AudioManager>();
+			sharedInstance = gb.GetComponent<AudioManager>();
 		}
 
 		return sharedInstance;

@@ -15,7 +15,7 @@ public class BlockList : MonoBehaviour {
 	void Start () {
         if (listBlocks == null)
         {
-            listBlocks = new ArrayList(3);
+            listBlocks = new ArrayList(numRandomBlocks);
 	        listBlocks.Add(null);
 	        listBlocks.Add(null);
 	        listBlocks.Add(null);
@@ -56,7 +56,7 @@ public class BlockList : MonoBehaviour {
 
         
 	
-        float deltaWidth = totalWidth / ((numRandomBlocks) * 1f);
+        float deltaWidth = totalWidth / numRandomBlocks;
 
         
 
@@ -67,7 +67,7 @@ public class BlockList : MonoBehaviour {
 
         for (int i = 0; i < numRandomBlocks; i++)
         {
-            Vector3 localPosBlock; localPosBlock = new Vector3();
+            Vector3 localPosBlock = new Vector3();
             localPosBlock.x = deltaWidth * (i + 0.5f) - ( totalWidth / 2 );
 
 
@@ -76,7 +76,7 @@ public class BlockList : MonoBehaviour {
 
 
             
-            Block block = (Block)gbBlock.GetComponent<Block>();
+            Block block = gbBlock.GetComponent<Block>();
 
 
 
@@ -147,7 +147,7 @@ public class BlockList : MonoBehaviour {
 
 
 
-        Block aBlock = (Block)gbBlock.GetComponent<Block>();
+        Block aBlock = gbBlock.GetComponent<Block>();
         aBlock.RandomBlock(true, null, Color.white);
 
         gbBlock.transform.parent = gameObject.transform;
@@ -162,10 +162,10 @@ public class BlockList : MonoBehaviour {
 		float totalWidth = bounds.size.x;
 
 
-		float deltaWidth = totalWidth / ((numRandomBlocks) * 1f);
+		float deltaWidth = totalWidth / numRandomBlocks;
 
 		
-		Vector3 fixedPos; fixedPos = new Vector3();
+		Vector3 fixedPos = new Vector3();
 
 		fixedPos.x = deltaWidth * (index + 0.5f) - ( totalWidth / 2 );
 		fixedPos.y = 0;

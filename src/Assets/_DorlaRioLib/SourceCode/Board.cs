@@ -45,7 +45,7 @@ public class Board : MonoBehaviour {
 
 		var cameraWidth = cameraBounds.size.x * 0.9f;
 		boardHeight = boardWidth = Mathf.Min (cameraWidth, expectedBoardHeight);
-		tileWidth = boardWidth / (matrixWidth*1f);
+		tileWidth = boardWidth / matrixWidth;
 		tileHeight = tileWidth;
 
 		var startY = boardHeight / 2f;
@@ -134,8 +134,8 @@ public class Board : MonoBehaviour {
 		var boardCorner = new Vector3 (tile0xy.transform.position.x-tileWidth/2f, tile0xy.transform.position.y + tileWidth / 2f);
 
 		var diff = tileCenter - boardCorner;
-		int i = (int)Mathf.FloorToInt (diff.x / tileWidth);
-		int j = (int)Mathf.FloorToInt (-diff.y / tileHeight);
+		int i = Mathf.FloorToInt (diff.x / tileWidth);
+		int j = Mathf.FloorToInt (-diff.y / tileHeight);
 		return new Vector2 (i, j);
 	}
 
@@ -298,7 +298,6 @@ public class Board : MonoBehaviour {
 	public GameObject CheckGameOver(){
 		var blockList = GameController.sharedGameController
 			.blockList.GetComponent<BlockList> ().listBlocks;
-		GameObject result = null;
 		foreach(GameObject block in blockList){
 			if(block){
 				for(int i = 0; i < matrixFill.GetLength(0); i++){
@@ -311,7 +310,7 @@ public class Board : MonoBehaviour {
 				}
 			}
 		}
-		return result;
+		return null;
 	}
 
 	public int CheckFillRowsAndColumns(GameObject block){
@@ -340,8 +339,7 @@ public class Board : MonoBehaviour {
 				int jBackup = (int)topLeftIndex.y;
 				// remove tile
 				for(int j = 0; j < matrixFill.GetLength(1); j++){
-					var jIndex = j;
-					var tile = matrixFill[ii, jIndex];
+					var tile = matrixFill[ii, j];
 					float currentHeight;
 					if(j >= jBackup){
 						currentHeight = j - jBackup;
@@ -350,14 +348,14 @@ public class Board : MonoBehaviour {
 					}
 					Hashtable param = new Hashtable();
 					param.Add("i", ii);
-					param.Add("j", jIndex);
+					param.Add("j", j);
 					param.Add("Tile", tile);
 
 					bombScored += tile.GetComponent<Tile>().bombCount;
 					tile.GetComponent<Tile>().SetRemoved();
-					iTween.ScaleTo(tile, iTween.Hash("scale", Vector3.zero, "time", (currentHeight+1)*0.5f/(float)matrixFill.GetLength(1),
+					iTween.ScaleTo(tile, iTween.Hash("scale", Vector3.zero, "time", (currentHeight+1)*0.5f/matrixFill.GetLength(1),
 						"onComplete", "TileScaleToComplete", "onCompleteParams", param, "onCompleteTarget", this.gameObject , "easeType", iTween.EaseType.easeInOutBounce));
-					Vector2 v = new Vector2(ii, jIndex);
+					Vector2 v = new Vector2(ii, j);
 					removedTiles.Add(v);
 				}
 			}
@@ -368,8 +366,7 @@ public class Board : MonoBehaviour {
 			int jj = (int)topLeftIndex.y + j;
 
 			for(int i = 0; i < matrixFill.GetLength(0); i++){
-				var index = i;
-				if(CheckTileIsEmpty(index, jj)){
+				if(CheckTileIsEmpty(i, jj)){
 					lineFilled = false;
 					break;
 				}
@@ -395,7 +392,7 @@ public class Board : MonoBehaviour {
 					bombScored += tile.GetComponent<Tile>().bombCount;
 					tile.GetComponent<Tile>().SetRemoved();
 
-					iTween.ScaleTo(tile, iTween.Hash("scale", Vector3.zero, "time", (currentHeight+1)*0.5f/(float)matrixFill.GetLength(0), "onComplete", "TileScaleToComplete",
+					iTween.ScaleTo(tile, iTween.Hash("scale", Vector3.zero, "time", (currentHeight+1)*0.5f/matrixFill.GetLength(0), "onComplete", "TileScaleToComplete",
 						"onCompleteParams", param, "onCompleteTarget", this.gameObject, "easeType", iTween.EaseType.easeInOutBounce));
 
 					matrixFill[i, jj] = null;

@@ -28,7 +28,7 @@ public class Tile : MonoBehaviour {
 		GameObject bombPrefab = Resources.Load<GameObject> ("Bomb 1");
 		bombObject = GameObject.Instantiate (bombPrefab);
 		var bomb = bombObject.transform.Find ("Bomb").gameObject;
-		var scaleFactor = bomb.GetComponent<Renderer> ().bounds.size.y*1f/GetComponent<Renderer>().bounds.size.y;
+		var scaleFactor = bomb.GetComponent<Renderer> ().bounds.size.y/GetComponent<Renderer>().bounds.size.y;
 		bombObject.transform.parent = this.transform;
 		bombObject.transform.localScale = Vector3.one*scaleFactor;
 		bombObject.transform.localPosition = new Vector3(0f, 0f);
